@@ -1,0 +1,8 @@
+namespace Formsy.Core.Resources
+{
+    public enum ResourceType
+    {
+        Script,
+        Style
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls.WebParts;
+
+namespace FormsyExample.Web
+{
+    public partial class CSVDownload : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Empty, because the download is produced by the MyCsvDownload control declared in the
+        /// designer file.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}
