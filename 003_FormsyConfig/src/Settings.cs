@@ -24,7 +24,7 @@ namespace Formsy.Config
     /// </summary>
     static Settings()
     {
-      var config = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+      var config = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
       // The "as" cast yields null when the group is missing or declared with another type, and
       // Instance then returns null.
       m_settings = config.GetSectionGroup(SectionName) as Settings;

@@ -23,7 +23,7 @@ namespace Formsy.Providers.Email
         public virtual void Send(string formName, string senderAddress, string recipientAddresses, Dictionary<string, string> dictionary)
         {
             //this method could go back to being abstract if there is a desire for the recipient method to not read from web.config
-            System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+            System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
             // Reads the configuration again on every call, so changes to mail settings take effect
             // without restarting.
             MailSettingsSectionGroup mailSettings = config.GetSectionGroup("system.net/mailSettings") as MailSettingsSectionGroup;

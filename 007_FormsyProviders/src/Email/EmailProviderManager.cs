@@ -48,7 +48,7 @@ namespace Formsy.Providers.Email
         private static void Initialize()
         {
             //Open the configuration file, get the section where the providers are declared in
-            System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+            System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
             ConfigurationSectionGroup ourGroup = config.GetSectionGroup(SectionGroupName);
             // The direct cast needs the section to be declared with the EmailProviderSettings
             // type.

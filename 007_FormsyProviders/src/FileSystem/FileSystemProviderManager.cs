@@ -38,7 +38,7 @@ namespace Formsy.Providers.FileSystem
 
         private static void Initialize()
         {
-            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
             ConfigurationSectionGroup oSectionGroup = oConfiguration.GetSectionGroup(SectionGroupName);
             // The section must be registered as FileSystemProviderSettings; any other type throws
             // InvalidCastException here.

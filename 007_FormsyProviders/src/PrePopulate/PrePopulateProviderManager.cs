@@ -38,7 +38,7 @@ namespace Formsy.Providers.PrePopulate
 
         private static void Initialize()
         {
-            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
             ConfigurationSectionGroup oSectionGroup = oConfiguration.GetSectionGroup(SectionGroupName);
             // A section registered with a different type throws InvalidCastException rather than
             // reaching the null check.

@@ -42,7 +42,7 @@ namespace Formsy.Providers.Regionalization
 
         private static void Initialize()
         {
-            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~\\Web.config");
+            System.Configuration.Configuration oConfiguration = WebConfigurationManager.OpenWebConfiguration("~/Web.config");
             ConfigurationSectionGroup oSectionGroup = oConfiguration.GetSectionGroup(SectionGroupName);
             // A section registered under another type makes this cast throw InvalidCastException
             // instead of reaching the null check.
