@@ -7,7 +7,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 SITES="008_FormsyExampleWeb 001_Test1 006_FormsyExample"
-PACKAGES="mono-devel mono-fastcgi-server4 nginx-light libmono-sqlite4.0-cil sqlite3 libgdiplus python3-aiosmtpd"
+PACKAGES="mono-devel mono-fastcgi-server4 nginx-light libmono-sqlite4.0-cil sqlite3 libgdiplus python3-aiosmtpd curl"
 
 install() {
   local missing=""
@@ -30,7 +30,7 @@ start() {
   local site=$1 port=${2:-$(default_port "$1")}
   local dir="$ROOT/$site/src" run="$ROOT/.run/$site"
   stop "$site" >/dev/null
-  mkdir -p "$dir/App_Data" "$run/tmp" "$run/mail"
+  mkdir -p "$dir/App_Data" "$run/tmp" "$run"/mail/{cur,new,tmp}
   [ -f "$dir/App_Data/Formsy.db" ] || sqlite3 "$dir/App_Data/Formsy.db" < "$ROOT/005_FormsyData/Schema.sql"
   local smtp_port=$(grep -o 'port="[0-9]*"' "$dir/Web.config" | grep -o '[0-9]\+')
   setsid /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$run/mail" \
@@ -64,6 +64,7 @@ http {
 }
 CONF
   nginx -c "$run/nginx.conf" -p "$run"
+  for i in $(seq 120); do curl -s -o /dev/null "http://127.0.0.1:$port/Default.aspx" && break; sleep 1; done
   echo "$site: browse http://127.0.0.1:$port/Default.aspx (mail kept in $run/mail); stop with ./formsy.sh stop $site"
 }
 

@@ -438,8 +438,8 @@ namespace Formsy.Core
 
         protected string GetFormsyFilePath()
         {
-             string path = Settings.Instance.FormsyAppSettings.FormsyFilePath.Replace('/', '\\');
-            string directory = System.Web.HttpContext.Current.Server.MapPath(path + "\\" + m_FormName + "\\");
+             string path = Settings.Instance.FormsyAppSettings.FormsyFilePath.Replace('\\', '/');
+            string directory = System.Web.HttpContext.Current.Server.MapPath(path + "/" + m_FormName + "/");
 
             FileSystemProviderManager.Providers[m_FileSystemProvider].CreateFolder(directory);
             return directory;

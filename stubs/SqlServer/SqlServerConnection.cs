@@ -14,7 +14,16 @@ namespace Stubs.SqlServer
         internal SqliteTransaction Enlisted;
         private ConnectionState m_State = ConnectionState.Closed;
 
-        public override string ConnectionString { get { return Inner.ConnectionString; } set { Inner.ConnectionString = value; } }
+        private string m_ConnectionString;
+
+        /// <summary>
+        /// SQLite's own enlistment is turned off: this connection enlists itself.
+        /// </summary>
+        public override string ConnectionString
+        {
+            get { return m_ConnectionString; }
+            set { m_ConnectionString = value; Inner.ConnectionString = value + ";Enlist=N"; }
+        }
         public override string Database { get { return Inner.Database; } }
         public override string DataSource { get { return Inner.DataSource; } }
         /// <summary>
@@ -87,8 +96,12 @@ namespace Stubs.SqlServer
 
         private void End(bool commit)
         {
-            if (commit) Enlisted.Commit(); else Enlisted.Rollback();
+            var transaction = Enlisted;
             Enlisted = null;
+            if (commit)
+                transaction.Commit();
+            else if (transaction.Connection != null)
+                transaction.Rollback();
             if (m_State == ConnectionState.Closed)
                 Inner.Close();
         }
