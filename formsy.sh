@@ -64,7 +64,7 @@ http {
 }
 CONF
   nginx -c "$run/nginx.conf" -p "$run"
-  for i in $(seq 120); do curl -s -o /dev/null "http://127.0.0.1:$port/Default.aspx" && break; sleep 1; done
+  for i in $(seq 120); do curl -sf -o /dev/null "http://127.0.0.1:$port/Default.aspx" && break; sleep 1; done
   echo "$site: browse http://127.0.0.1:$port/Default.aspx (mail kept in $run/mail); stop with ./formsy.sh stop $site"
 }
 

@@ -50,15 +50,13 @@ namespace Formsy.Core
         {
             base.OnLoad(e);
 
+            m_ControlBuilder = new ControlBuilder();
+            m_Columns = new Dictionary<string, HtmlGenericControl>();
+
             if (this.Page.Request.Form["Action"] != null)
                 HandleAjax();
             else
-            {
-                m_ControlBuilder = new ControlBuilder();
-                m_Columns = new Dictionary<string, HtmlGenericControl>();
-
                 this.EnsureChildControls();
-            }
         }
 
         protected override void OnPreRender(EventArgs e)

@@ -128,7 +128,7 @@ namespace Formsy.Core
 
             DataTable dt = HttpDataService.Instance.FormsyService.GetCSV(FormName, fromDate, toDate, formPath, ignore);
 
-            FileResponse.OutputCSV(dt.AsDataView(), FormName + DateTime.Now);
+            FileResponse.OutputCSV(dt.DefaultView, FormName + DateTime.Now);
         }
     }
 }

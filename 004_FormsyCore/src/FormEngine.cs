@@ -479,7 +479,7 @@ namespace Formsy.Core
                         fields.Add(uploadedFile.FieldName, uploadedFile.Filename);
                 }
 
-                DataStoreProviderManager.Providers[m_DataStoreProvider].InsertEntryData(formsyEntry.FormId, formId, fields, m_Updatable);
+                DataStoreProviderManager.Providers[m_DataStoreProvider].InsertEntryData(m_Updatable ? HttpDataService.Instance.FormsyService.GetEntry(formId).FormId : formsyEntry.FormId, formId, fields, m_Updatable);
                 
                 if(m_EmailEnabled)
                     EmailProviderManager.Providers[m_EmailProvider].Send(m_FormName, m_SenderAddress, m_RecipientAddresses, fields);

@@ -23,6 +23,16 @@ namespace Formsy.Tests
                 "checkboxlistcountry$1", "France", "checkboxterms", "on", "buttonsubmit", "Submit");
         }
 
+        /// <summary>
+        /// Submits the form with the marker as its comments and returns the new entry's id.
+        /// </summary>
+        public static string Submit(Site site, string marker)
+        {
+            var files = new System.Collections.Generic.Dictionary<string, byte[]> { { "fileuploadphoto", Site.Png() } };
+            Assert.Equal(HttpStatusCode.Found, site.PostBack("Default.aspx", GoodInput("Obvevia", marker), files).StatusCode);
+            return site.Query("SELECT EntryId FROM FormsyEntryData WHERE Value = @p0", marker).Single();
+        }
+
         [Fact]
         public void TheFormShowsEveryFieldRegionalizedAndPrefilled()
         {
@@ -69,9 +79,8 @@ namespace Formsy.Tests
         public void AGoodSubmitIsStoredSavedMailedAndRedirected()
         {
             string marker = Guid.NewGuid().ToString("N");
-            var files = new System.Collections.Generic.Dictionary<string, byte[]> { { "fileuploadphoto", Site.Png() } };
 
-            var response = m_Site.PostBack("Default.aspx", GoodInput("Obvevia", marker), files);
+            var response = m_Site.PostBack("Default.aspx", GoodInput("Obvevia", marker), new System.Collections.Generic.Dictionary<string, byte[]> { { "fileuploadphoto", Site.Png() } });
 
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.Equal("/Success.aspx", response.Headers.Location.OriginalString);

@@ -8,6 +8,9 @@ using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
 
+// The sites serve one request at a time well: their data service is one shared context.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Formsy.Tests
 {
     /// <summary>
