@@ -32,9 +32,11 @@ start() {
   stop "$site" >/dev/null
   mkdir -p "$dir/App_Data" "$run/tmp" "$run"/mail/{cur,new,tmp}
   [ -f "$dir/App_Data/Formsy.db" ] || sqlite3 "$dir/App_Data/Formsy.db" < "$ROOT/005_FormsyData/Schema.sql"
-  local smtp_port=$(grep -o 'port="[0-9]*"' "$dir/Web.config" | grep -o '[0-9]\+')
-  setsid /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$run/mail" \
-    > "$run/smtp.log" 2>&1 & echo $! > "$run/smtp.pid"
+  local smtp_port=$(grep -o 'port="[0-9]*"' "$dir/Web.config" | grep -o '[0-9]\+' || true)
+  if [ -n "$smtp_port" ]; then
+    setsid /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$run/mail" \
+      > "$run/smtp.log" 2>&1 & echo $! > "$run/smtp.pid"
+  fi
   setsid fastcgi-mono-server4 "/applications=/:$dir" "/socket=tcp:127.0.0.1:$((port + 1000))" \
     > "$run/fastcgi.log" 2>&1 & echo $! > "$run/fastcgi.pid"
   cat > "$run/nginx.conf" <<CONF

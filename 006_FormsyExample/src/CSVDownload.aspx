@@ -1,0 +1,13 @@
+<%@ Page Language="C#" CodeBehind="CSVDownload.aspx.cs" Inherits="Formsy.Example.CSVDownload" %>
+<%@ Register Assembly="Formsy.Core" Namespace="Formsy.Core" TagPrefix="formsy" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Formsy example: CSV extract</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <formsy:CSVDownload ID="MyCsvDownload" runat="server" FormName="ExampleForm" IgnoreList="" UseDefaultStyle="true" RequiredValidatorsEnabled="true" />
+    </form>
+</body>
+</html>
