@@ -1,13 +1,14 @@
 #!/usr/bin/env bash
 # Formsy's commands, run as root on Debian:
-#   ./formsy.sh test               install, build, start the example sites, run the tests, stop them
+#   ./formsy.sh test               install, build, start the example sites, run the tests (xunit,
+#                                  then the browser tests in headless Chromium), stop them
 #   ./formsy.sh start SITE [PORT]  install, build and start one example site on 127.0.0.1
 #   ./formsy.sh stop SITE          stop it
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 SITES="008_FormsyExampleWeb 001_Test1 006_FormsyExample"
-PACKAGES="mono-devel mono-fastcgi-server4 nginx-light libmono-sqlite4.0-cil sqlite3 libgdiplus python3-aiosmtpd curl"
+PACKAGES="mono-devel mono-fastcgi-server4 nginx-light libmono-sqlite4.0-cil sqlite3 libgdiplus python3-aiosmtpd curl chromium"
 
 install() {
   local missing=""
@@ -85,6 +86,7 @@ case "${1:-}" in
     for site in $SITES; do [ -f "$site/src/Web.config" ] && start "$site"; done
     status=0
     dotnet test "$ROOT/Formsy.sln" --no-build -nologo || status=$?
+    (cd tests/browser && npm install --no-package-lock --no-audit --no-fund && node --test) || status=$?
     for site in $SITES; do stop "$site"; done
     exit $status ;;
   start) install; build; start "$2" "${3:-}" ;;

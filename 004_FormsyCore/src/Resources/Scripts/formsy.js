@@ -15,3 +15,16 @@ function FormsyValidateChecked(source, args) {
             args.IsValid = true;
     }
 }
+
+// Mono's validation script evaluates a validator only when its controltovalidate element exists,
+// so each validator that uses FormsyValidateChecked is pointed at itself, with empty text validated.
+document.addEventListener('DOMContentLoaded', function () {
+    if (typeof Page_Validators == 'undefined')
+        return;
+    for (var i = 0; i < Page_Validators.length; i++) {
+        if (Page_Validators[i].clientvalidationfunction == 'FormsyValidateChecked') {
+            Page_Validators[i].controltovalidate = Page_Validators[i].id;
+            Page_Validators[i].validateemptytext = 'true';
+        }
+    }
+});
