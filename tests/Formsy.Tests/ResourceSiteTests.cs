@@ -16,6 +16,7 @@ namespace Formsy.Tests
         public void EveryWebResourceThePagesLinkAnswersWithItsContent()
         {
             var site = new Site("008_FormsyExampleWeb");
+            FormSiteTests.Submit(site, System.Guid.NewGuid().ToString("N"));
             string html = site.Get("Default.aspx") + site.Get("Admin.aspx");
             var client = new HttpClient();
 
