@@ -85,8 +85,10 @@ case "${1:-}" in
     install; build
     for site in $SITES; do [ -f "$site/src/Web.config" ] && start "$site"; done
     status=0
-    dotnet test "$ROOT/Formsy.sln" --no-build -nologo || status=$?
-    (cd tests/browser && npm install --no-package-lock --no-audit --no-fund && node --test) || status=$?
+    dotnet test "$ROOT/Formsy.sln" --no-build -nologo | tee "$ROOT/.run/xunit.log" || status=$?
+    (cd tests/browser && npm install --no-package-lock --no-audit --no-fund && node --test) | tee "$ROOT/.run/browser.log" || status=$?
+    count() { grep -o "$1" "$ROOT/.run/$2" | grep -o '[0-9]\+' | tail -1 || echo 0; }
+    echo "tests: $(( $(count 'Passed: *[0-9]*' xunit.log) + $(count '^# pass [0-9]*' browser.log) )) passed, $(( $(count 'Failed: *[0-9]*' xunit.log) + $(count '^# fail [0-9]*' browser.log) )) failed"
     for site in $SITES; do stop "$site"; done
     exit $status ;;
   start) install; build; start "$2" "${3:-}" ;;
