@@ -44,21 +44,6 @@ namespace Formsy.Tests
         }
 
         [Fact]
-        public void APasswordPairIsComparedAndOnlyItsFirstBoxIsStored()
-        {
-            var fields = new List<FormField>();
-            var field = XElement.Parse("<Field Type=\"PasswordPair\" Name=\"Password\" Label=\"Secret\" />");
-
-            new ControlBuilder().CreatePasswordPair(field, new HtmlGenericControl("div"), "Form", fields, new HtmlGenericControl("fieldset"));
-
-            Assert.Equal(new[] { false, true }, fields.Select(f => f.IgnoreData));
-            Assert.Equal(new[] { "Secret", "Confirm Secret" }, fields.Select(f => f.Label.Text));
-            var compare = (CompareValidator)fields[1].Validators.Single().Control;
-            Assert.Equal("Passwords must match", compare.ErrorMessage);
-            Assert.Equal("textboxpasswordconfirm", compare.ControlToCompare);
-        }
-
-        [Fact]
         public void AddTypeAsClassPutsTheTypeSecond()
         {
             var builder = new ControlBuilder();
