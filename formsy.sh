@@ -37,6 +37,7 @@ start() {
   if [ -n "$smtp_port" ]; then
     setsid /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$run/mail" \
       > "$run/smtp.log" 2>&1 & echo $! > "$run/smtp.pid"
+    echo "$site: SMTP on 127.0.0.1:$smtp_port keeps each message in $run/mail/new"
   fi
   setsid fastcgi-mono-server4 "/applications=/:$dir" "/socket=tcp:127.0.0.1:$((port + 1000))" \
     > "$run/fastcgi.log" 2>&1 & echo $! > "$run/fastcgi.pid"
@@ -68,7 +69,7 @@ http {
 CONF
   nginx -c "$run/nginx.conf" -p "$run"
   for i in $(seq 120); do curl -sf -o /dev/null "http://127.0.0.1:$port/Default.aspx" && break; sleep 1; done
-  echo "$site: browse http://127.0.0.1:$port/Default.aspx (mail kept in $run/mail); stop with ./formsy.sh stop $site"
+  echo "$site: browse http://127.0.0.1:$port/Default.aspx; stop with ./formsy.sh stop $site"
 }
 
 stop() {
