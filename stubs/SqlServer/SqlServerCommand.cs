@@ -10,7 +10,7 @@ namespace Stubs.SqlServer
 {
     public class SqlServerCommand : DbCommand
     {
-        internal const string DateFormat = "yyyy-MM-dd HH:mm:ss.fffffff";
+        private const string DateFormat = "yyyy-MM-dd HH:mm:ss.fffffff";
         private readonly SqliteCommand m_Inner = new SqliteCommand();
         private SqlServerConnection m_Connection;
         private DbTransaction m_Transaction;
@@ -53,7 +53,7 @@ namespace Stubs.SqlServer
             return m_Inner;
         }
 
-        public static string ToSqlite(string sql)
+        private static string ToSqlite(string sql)
         {
             sql = sql.Replace("SELECT CONVERT(Int,SCOPE_IDENTITY()) AS [value]", "; SELECT last_insert_rowid() AS [value]");
             sql = Regex.Replace(sql, @"CONVERT\(DATE, (\[\w+\]\.\[\w+\])\)", "(substr($1, 1, 10) || ' 00:00:00.0000000')");
