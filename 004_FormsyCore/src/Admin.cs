@@ -126,7 +126,7 @@ namespace Formsy.Core
 
             AddPagination(mainDiv);
 
-            var headings = HttpDataService.Instance.FormsyService.GetHeadings(FormName, IgnoreList.Split(",".ToArray()).ToList());
+            var headings = HttpDataService.Instance.FormsyService.GetHeadings(FormName, (IgnoreList ?? string.Empty).Split(",".ToArray()).ToList());
 
             AddHeadings(mainDiv, headings);
 
@@ -176,10 +176,11 @@ namespace Formsy.Core
 
             if (!string.IsNullOrEmpty(this.Page.Request.QueryString["page"]))
             {
-                currentPage = int.Parse(this.Page.Request.QueryString["page"]);
+                int.TryParse(this.Page.Request.QueryString["page"], out currentPage);
             }
 
-            m_CurrentPage = currentPage;
+            // A page that is not a number, or lies outside the pages there are, shows the nearest page.
+            m_CurrentPage = Math.Max(1, Math.Min(currentPage, GetPageCount()));
 
             m_HfCurrentPage = m_ControlBuilder.CreateHiddenField("CurrentPage", m_CurrentPage.ToString());
             mainDiv.Controls.Add(m_HfCurrentPage);

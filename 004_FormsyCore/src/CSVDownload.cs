@@ -118,7 +118,7 @@ namespace Formsy.Core
 
             string formPath = Settings.Instance.FormsyAppSettings.FormsyFilePath + FormName;
 
-            List<string> ignore = IgnoreList.RemoveLineBreaks().Split(",".ToCharArray()).ToList();
+            List<string> ignore = (IgnoreList ?? string.Empty).RemoveLineBreaks().Split(",".ToCharArray()).ToList();
 
             string fromString = m_FormFields.Where(x => x.FieldName == "From").SingleOrDefault().Value;
             string toString = m_FormFields.Where(x => x.FieldName == "To").SingleOrDefault().Value;

@@ -232,19 +232,6 @@ namespace Formsy.Core
       Label label = CreateLabel(field.GetName(), uploadControl.ID, String.Empty);
       div.Controls.Add(label);
       div.Controls.Add(uploadControl);
-      CreateValidators(field, formName, fieldSet, div, uploadControl, formFields, String.Empty);
-
-      //add the clear button for the file upload field
-      //only add the embedded resource for this script once
-      if (!hasScript)
-      {
-        AddResource(EmbededResource.FormScript, ResourceType.Script);
-        hasScript = true;
-      }
-      Button btnClear = CreateButton(ControlType.Button + uploadControl.ID, "Clear");
-      // The button returns the script's result, so a false result cancels the postback.
-      btnClear.OnClientClick = "return " + scriptName + "('" + uploadControl.ClientID + "');";
-      div.Controls.Add(btnClear);
 
       //Add this FormField and its label to the list of ControlPairs that will be passed to the CreateAcceptElements method
       //  if the form is submitted.  That method will determine which fields were submitted and if they are valid (required,
@@ -259,6 +246,21 @@ namespace Formsy.Core
       // The extensions come from splitting the ValidExtensions attribute on commas with no
       // trimming. For example, "jpg, png" yields "jpg" and " png".
       formFields.Add(new FormField(uploadControl.ID, label.Text, uploadControl, label, ControlType.FileUpload, extensions));
+      // The FormField goes in first, so that CreateValidators attaches the validators to it.
+      CreateValidators(field, formName, fieldSet, div, uploadControl, formFields, String.Empty);
+
+      //add the clear button for the file upload field
+      //only add the embedded resource for this script once
+      if (!hasScript)
+      {
+        AddResource(EmbededResource.FormScript, ResourceType.Script);
+        hasScript = true;
+      }
+      Button btnClear = CreateButton(ControlType.Button + uploadControl.ID, "Clear");
+      // The button returns the script's result, so a false result cancels the postback.
+      btnClear.OnClientClick = "return " + scriptName + "('" + uploadControl.ClientID + "');";
+      div.Controls.Add(btnClear);
+
       return div;
     }
 
@@ -267,7 +269,7 @@ namespace Formsy.Core
       // Builds a field element on the fly so that the XML-driven overload does all the work. A
       // Validator child is added only when validatorEnabled is true, so a disabled validator
       // produces no validator control at all.
-      XElement field = new XElement(name);
+      XElement field = new XElement("Field");
       field.SetAttributeValue("Type", "DatePicker");
       field.SetAttributeValue("Name", name);
 
@@ -525,12 +527,12 @@ namespace Formsy.Core
         else if (type == ControlType.RegularExpressionValidator)
         {
           string regexValidation = validator.Attribute("ValidationExpression").Value;
-          bv = CreateRegExValidator(validator, inputControl, label, formName, inputType);
+          bv = CreateRegExValidator(validator, inputControl, label + suffix, formName, inputType);
         }
         //create the custom validator for the input control
         else if (type == ControlType.CustomValidator)
         {
-          bv = CreateCustomValidator(validator, inputControl, label, formName, inputType);
+          bv = CreateCustomValidator(validator, inputControl, label + suffix, formName, inputType);
         }
 
         if (bv != null)

@@ -41,16 +41,21 @@ namespace Formsy.Tests
         [Fact]
         public void AdminEditsAValueInPlaceAndDeletesAnEntry()
         {
-            string entryId = FormSiteTests.Submit(m_Site, Guid.NewGuid().ToString("N"));
+            string marker = Guid.NewGuid().ToString("N");
+            string entryId = FormSiteTests.Submit(m_Site, marker);
             string edited = "edited " + Guid.NewGuid().ToString("N");
+            string lastPageUrl = "Admin.aspx?page=" + (m_Site.Query("SELECT Id FROM FormsyEntry").Count + 4) / 5;
+
+            // A change made in the database by another writer shows on the next request.
+            m_Site.Query("UPDATE FormsyEntry SET Xml = replace(Xml, @p0, @p1) WHERE Id = @p2", marker, "stored " + marker, entryId);
+            Assert.Contains(">stored " + marker + "</div>", m_Site.Get(lastPageUrl));
 
             var update = m_Site.Post("Admin.aspx", Site.Fields("Action", "Update", "EntryId", entryId, "FieldName", "Comments", "Value", edited));
 
             Assert.Equal(HttpStatusCode.OK, update.StatusCode);
             Assert.Equal(new[] { edited }, m_Site.Query("SELECT Value FROM FormsyEntryData WHERE EntryId = @p0 AND Name = 'Comments'", entryId));
             Assert.Contains(edited, m_Site.Query("SELECT Xml FROM FormsyEntry WHERE Id = @p0", entryId).Single());
-            string lastPage = m_Site.Get("Admin.aspx?page=" + (m_Site.Query("SELECT Id FROM FormsyEntry").Count + 4) / 5);
-            Assert.Contains(">" + edited + "</div>", lastPage);
+            Assert.Contains(">" + edited + "</div>", m_Site.Get(lastPageUrl));
 
             var delete = m_Site.Post("Admin.aspx", Site.Fields("Action", "Delete", "EntryId", entryId));
 

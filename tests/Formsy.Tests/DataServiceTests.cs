@@ -6,9 +6,25 @@ using Formsy.Data.Interfaces;
 using Formsy.Data.Linq;
 using Formsy.Data.Services;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("Formsy.Tests.DataServiceTestsFirst", "Formsy.Tests")]
 
 namespace Formsy.Tests
 {
+    /// <summary>
+    /// Runs the data tests before the others: under Mono, a control's ClientID or a ScriptManager
+    /// reads the web configuration, after which the test domain's own connection string is no
+    /// longer found.
+    /// </summary>
+    public class DataServiceTestsFirst : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(DataServiceTests)) ? 0 : 1);
+        }
+    }
+
     /// <summary>
     /// The data jobs, through HttpDataService.Instance.FormsyService as the controls call it, on a
     /// database made from the shipped schema.

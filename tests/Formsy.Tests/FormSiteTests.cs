@@ -20,7 +20,7 @@ namespace Formsy.Tests
                 "textboxworkemail", "w@example.com", "textboxworkemailconfirm", "w@example.com",
                 "textboxpassword", "pw", "textboxpasswordconfirm", "pw", "textboxbirthday", "2000-01-02",
                 "textareacomments", comments, "dropdownlistcolour", "blue", "radiobuttonlistsize", "value2",
-                "checkboxlistcountry$1", "France", "checkboxterms", "on", "buttonsubmit", "Submit");
+                "checkboxlistcountry$1", "FR", "checkboxterms", "on", "buttonsubmit", "Submit");
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Formsy.Tests
             foreach (string id in new[] { "textboxname", "textboxemail", "textboxworkemailconfirm", "textboxpin",
                 "textboxpasswordconfirm", "textboxbirthday", "hiddenfieldsource", "textareacomments", "dropdownlistcolour",
                 "radiobuttonlistsize", "checkboxlistcountry", "radiobuttonreply", "checkboxterms", "fileuploadphoto",
-                "customfieldreference", "validationsummarycontact" })
+                "customfieldreference", "validationsummarycontact", "regularexpressionvalidatorpasswordconfirm" })
                 Assert.Contains("id=\"" + id + "\"", html);
             Assert.Contains("Only Obvevia may send this form.", html);
             Assert.Contains("This a the Custom Field message", html);
@@ -50,6 +50,7 @@ namespace Formsy.Tests
             Assert.Contains("<option value=\"blue\">Blue</option>", html);
             Assert.Contains(">E-mail address</label>", html);
             Assert.Contains("Please enter your e-mail address", html);
+            Assert.Contains("Please choose a photograph", html);
             Assert.Contains("[^@\\\\s]+@", html);
             Assert.Contains("value=\"Your name\" name=\"textboxname\"", html);
             Assert.Contains("value=\"Your name\" name=\"customfieldreference\"", html);
@@ -85,7 +86,7 @@ namespace Formsy.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.Equal("/Success.aspx", response.Headers.Location.OriginalString);
             string entryId = m_Site.Query("SELECT EntryId FROM FormsyEntryData WHERE Value = @p0", marker).Single();
-            Assert.Equal(new[] { "Obvevia", "France", "value2", entryId + "_Photo.png", entryId + "_Photo_thumb.png" },
+            Assert.Equal(new[] { "Obvevia", "FR", "value2", entryId + "_Photo.png", entryId + "_Photo_thumb.png" },
                 new[] { "Name", "Country", "Size", "Photo", "Photo_thumb" }.Select(name =>
                     m_Site.Query("SELECT Value FROM FormsyEntryData WHERE EntryId = @p0 AND Name = @p1", entryId, name).Single()));
             Assert.Contains("Contact", m_Site.Query("SELECT Name FROM FormsyForm"));

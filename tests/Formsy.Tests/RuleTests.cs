@@ -44,6 +44,28 @@ namespace Formsy.Tests
         }
 
         [Fact]
+        public void ADatePickerNamedWithSpacesIsBuilt()
+        {
+            var fields = new List<FormField>();
+
+            new ControlBuilder().CreateDatePicker("Date of birth", new HtmlGenericControl("div"), new HtmlGenericControl("div"), fields,
+                "Form", new HtmlGenericControl("fieldset"), ControlType.RequiredFieldValidator, "*", "Please choose a date", "Dynamic", false);
+
+            Assert.Equal("textboxdateofbirth", fields.Single().Id);
+        }
+
+        [Fact]
+        public void TheSiteValidationProviderRefusesFormsItDoesNotExpect()
+        {
+            var provider = new FormsyExample.Web.Providers.MyValidation();
+            var name = new FormField("n", "Name", new TextBox { Text = "Someone" }, null, ControlType.TextBox, false);
+            var email = new FormField("e", "Email", new TextBox(), null, ControlType.TextBox, false);
+
+            Assert.False(provider.Validate(null, new List<FormField> { name }, new Dictionary<string, string>()));
+            Assert.False(provider.Validate(null, new List<FormField> { name, email }, new Dictionary<string, string>()));
+        }
+
+        [Fact]
         public void AddTypeAsClassPutsTheTypeSecond()
         {
             var builder = new ControlBuilder();

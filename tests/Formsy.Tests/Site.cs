@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
 
-// The sites serve one request at a time well: their data service is one shared context.
+// The tests count a site's entries, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Formsy.Tests

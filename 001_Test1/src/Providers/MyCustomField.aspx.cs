@@ -9,7 +9,7 @@ using Formsy.Config;
 using Formsy.Providers.CustomField;
 
 using Control = System.Web.UI.Control;
-using TextBox = System.Web.UI.MobileControls.TextBox;
+using TextBox = System.Web.UI.WebControls.TextBox;
 
 namespace Test1.Providers
 {

@@ -15,7 +15,7 @@ using Microsoft.Practices.EnterpriseLibrary.PolicyInjection.CallHandlers;
 namespace Formsy.Data.Services
 {
     /// <summary>
-    /// Persists form entries through one shared LINQ to SQL context; every write path calls
+    /// Persists form entries through one LINQ to SQL context; every write path calls
     /// SubmitChanges itself, so callers never batch changes across methods.
     /// </summary>
     public class FormsyService : IFormsyService
@@ -189,7 +189,7 @@ namespace Formsy.Data.Services
             
             ds.ForEach(x => m_Db.FormsyEntryDatas.DeleteOnSubmit((FormsyEntryData)x));
             // Any failure to submit is reported only as false; the pending deletes stay in the
-            // shared context.
+            // context.
             try
             {
                 m_Db.SubmitChanges();

@@ -1,4 +1,5 @@
 using System.Security.Cryptography;
+using System.Web;
 using System.Web.Security;
 using Formsy.Data.Linq;
 using Formsy.Data.Interfaces;
@@ -7,7 +8,8 @@ using Obvevia.Library;
 namespace Formsy.Data.Services
 {
     /// <summary>
-    /// Process-wide singleton holding one data context and service for every caller.
+    /// Process-wide singleton that hands each web request a data context and service of its own;
+    /// callers outside a request share the singleton's.
     /// </summary>
     public class HttpDataService
     {
@@ -17,8 +19,7 @@ namespace Formsy.Data.Services
 
         protected IFormsyService m_FormsyService;
         /// <summary>
-        /// This context lives as long as the singleton, so tracked objects accumulate across
-        /// requests.
+        /// Used only outside a web request; it lives as long as the singleton.
         /// </summary>
         protected FormsyDataContext m_Db = new FormsyDataContext(); 
 
@@ -43,7 +44,15 @@ namespace Formsy.Data.Services
         {
             get
             {
-                return m_FormsyService;
+                HttpContext context = HttpContext.Current;
+                if (context == null)
+                    return m_FormsyService;
+                // A data context is not thread-safe and keeps every object it has read, so each
+                // request gets its own for the length of the request.
+                var service = context.Items[typeof(HttpDataService)] as IFormsyService;
+                if (service == null)
+                    context.Items[typeof(HttpDataService)] = service = new FormsyService(new FormsyDataContext());
+                return service;
             }
         }
     }

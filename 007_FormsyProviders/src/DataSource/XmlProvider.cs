@@ -25,8 +25,9 @@ namespace Formsy.Providers.DataSource
         #region Data Source Provider Overrides
        
         /// <summary>
-        /// Produces one item per element named by the third parameter, in document order, using the
-        /// trimmed text as both the item text and the item value.
+        /// Produces one item per element named by the third parameter, in document order, with its
+        /// trimmed text as the item text and the trimmed text of the value element in the same
+        /// position as the item value.
         /// </summary>
         public override List<ListItem> GetListItems(List<XElement> parameters)
         {
@@ -39,7 +40,7 @@ namespace Formsy.Providers.DataSource
             // The path is resolved against the site root, so it may start with "~/". Needs a
             // current HTTP request.
             XDocument xml = XDocument.Load(HttpContext.Current.Server.MapPath(xmlPath));
-            var v = xml.Descendants(valueNodeName).FirstOrDefault();
+            var values = xml.Descendants(valueNodeName).ToList();
             var displays = xml.Descendants(displayNodeName);
 
             var listItems = new List<ListItem>();
@@ -47,7 +48,7 @@ namespace Formsy.Providers.DataSource
             foreach (XElement x in displays)
             {
                 var displayValue = x.Value.Trim();
-                listItems.Add(new ListItem(displayValue, displayValue ));
+                listItems.Add(new ListItem(displayValue, values[listItems.Count].Value.Trim()));
             }
 
             return listItems;

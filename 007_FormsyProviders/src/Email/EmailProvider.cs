@@ -32,13 +32,17 @@ namespace Formsy.Providers.Email
 
             string fullMessage = GetValuesForEmail(dictionary);
 
-            SmtpClient client = new SmtpClient(mailSettings.Smtp.Network.Host, mailSettings.Smtp.Network.Port);
-            foreach(string recipientAddress in recipientAddresses.Split(",".ToCharArray()))
+            using (SmtpClient client = new SmtpClient(mailSettings.Smtp.Network.Host, mailSettings.Smtp.Network.Port))
             {
-                MailMessage message = new MailMessage(new MailAddress(senderAddress), new MailAddress(recipientAddress));
-                message.Subject = formName;
-                message.Body = fullMessage;
-                client.Send(message);
+                foreach(string recipientAddress in recipientAddresses.Split(",".ToCharArray()))
+                {
+                    using (MailMessage message = new MailMessage(new MailAddress(senderAddress), new MailAddress(recipientAddress)))
+                    {
+                        message.Subject = formName;
+                        message.Body = fullMessage;
+                        client.Send(message);
+                    }
+                }
             }
         }
 

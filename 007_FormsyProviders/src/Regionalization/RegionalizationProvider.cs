@@ -59,8 +59,8 @@ namespace Formsy.Providers.Regionalization
                         .Select(x => (BaseValidator)x.Control).FirstOrDefault();
                     var validationMessage = validator.Descendants("ValidationMessage").FirstOrDefault();
 
-                    //because not all validators have validation messages
-                    if (validationMessage != null)
+                    //because not all validators have validation messages, nor every field a validator of this type
+                    if (validationMessage != null && validationControl != null)
                         validationControl.ErrorMessage = GetRegionalizedValue(validationMessage.Descendants("Region"));
                 }
             }

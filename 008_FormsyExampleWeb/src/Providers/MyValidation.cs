@@ -13,8 +13,8 @@ namespace FormsyExample.Web.Providers
                 return true; // valid
             }
 
-            // get a reference to the control of the second form field
-            var form = (HtmlGenericControl) formFields[1].Control;
+            // get a reference to the control of the second form field, null when there is none or it is not an HtmlGenericControl
+            var form = formFields.Count > 1 ? formFields[1].Control as HtmlGenericControl : null;
 
             return false; // invalid
         }
