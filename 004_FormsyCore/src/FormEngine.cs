@@ -150,7 +150,7 @@ namespace Formsy.Core
             string providerName = xDictionary.Attribute("Provider").Value;
 
             RegionalizationProviderManager.Providers[providerName].RegionalizeLabels(m_FormFields, xDictionary);
-            RegionalizationProviderManager.Providers[providerName].RegionalizeValidatiionMessages(m_FormFields, xDictionary);
+            RegionalizationProviderManager.Providers[providerName].RegionalizeValidationMessages(m_FormFields, xDictionary);
             RegionalizationProviderManager.Providers[providerName].RegionalizeRegex(m_FormFields, xDictionary);
         }
 
@@ -176,8 +176,8 @@ namespace Formsy.Core
             HtmlGenericControl div = m_ControlFactory.CreateHtmlControl(ControlType.Div, m_FormName, string.Empty);
 
             // Set Validation Summary
-            string validationSummaryId = xmlForm.Attribute("ValidationSummary").Value;
-            ValidationSummary vSummary = m_ControlFactory.CreateValidationSummary(m_FormName, validationSummaryId);
+            string validationSummaryEnabled = xmlForm.Attribute("ValidationSummary").Value;
+            ValidationSummary vSummary = m_ControlFactory.CreateValidationSummary(m_FormName, validationSummaryEnabled);
             div.Controls.Add(vSummary);
 
             CreateFieldSets(xmlForm, div);
@@ -521,7 +521,7 @@ namespace Formsy.Core
             byte[] fileBytes;
             FileUpload fileUpload;
             string ext;
-            string filename;
+            string extension;
 
             foreach (FormField f in m_FormFields)
             {
@@ -530,8 +530,8 @@ namespace Formsy.Core
                     fileUpload = ((FileUpload)f.Control);
                     fileBytes = fileUpload.FileBytes;
                     ext = fileUpload.FileName.Split(".".ToCharArray()).LastOrDefault();
-                    filename = ext == null ? string.Empty : ext;
-                    files.Add(new FormsyFile(f.Label.Text, fileBytes, filename));
+                    extension = ext == null ? string.Empty : ext;
+                    files.Add(new FormsyFile(f.Label.Text, fileBytes, extension));
                 }
             }
 

@@ -24,7 +24,7 @@ namespace Formsy.Data.Interfaces
          /// Builds a table of the named form's entries created from the start day up to but not
          /// including the end day.
          /// </summary>
-         System.Data.DataTable GetCSV(string competitionName,DateTime start, DateTime end, string path, List<string> ignoreList);
+         System.Data.DataTable GetCSV(string formName,DateTime start, DateTime end, string path, List<string> ignoreList);
          List<IFormsyEntry> GetEntries(string formName,DateTime start, DateTime end);
          /// <summary>
          /// Returns Id, Created, Updated, then the form's fields that are not in ignoreList.

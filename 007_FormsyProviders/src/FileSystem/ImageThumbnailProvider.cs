@@ -20,7 +20,7 @@ namespace Formsy.Providers.FileSystem
 
         #endregion
 
-        #region File Sustem Provider Overrides
+        #region File System Provider Overrides
 
         /// <summary>
         /// The list passed in is changed and returned: Filename is set on each original, then one

@@ -19,7 +19,7 @@ namespace Formsy.Providers.FileSystem
 
         #endregion
 
-        #region File Sustem Provider Overrides
+        #region File System Provider Overrides
         
         public override List<FormsyFile> Save(
             string formName, 

@@ -39,7 +39,7 @@ namespace Formsy.Providers.Regionalization
         /// For each configured validator, the error message is replaced on the validator of the
         /// same Type on that field.
         /// </summary>
-        public virtual void RegionalizeValidatiionMessages(List<FormField> formFields, XElement xml)
+        public virtual void RegionalizeValidationMessages(List<FormField> formFields, XElement xml)
         {
             var regionalizedFields = xml.Descendants("Field");
 
