@@ -78,8 +78,7 @@ namespace Formsy.Common
         /// </summary>
         public static string ToCommaDelimited(this string[] array) 
         {
-            var str = string.Join(", ", array);
-            return str;
+            return string.Join(", ", array);
             
         }
 

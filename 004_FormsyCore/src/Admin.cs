@@ -350,7 +350,7 @@ namespace Formsy.Core
             if (m_Entries.Count < EntriesPerPage)
                 return 1;
 
-            return (int)Math.Ceiling((double)m_Entries.Count / (double)EntriesPerPage);
+            return (int)Math.Ceiling((double)m_Entries.Count / EntriesPerPage);
         }
 
         private int colNumber = 0;

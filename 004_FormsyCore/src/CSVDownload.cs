@@ -91,8 +91,8 @@ namespace Formsy.Core
             m_ControlBuilder.AddTypeAsClass(divFromDate, ControlType.DatePicker);
             m_ControlBuilder.AddTypeAsClass(divToDate, ControlType.DatePicker);
 
-            Control fromDatePicker = m_ControlBuilder.CreateDatePicker("From", divFromDate, this, m_FormFields, "Formsy" + FormName + "Csv", fieldset, ControlType.RequiredFieldValidator, "*", "Please select a \"from\" date", "Dynamic", RequiredValidatorsEnabled);
-            Control toDatePicker = m_ControlBuilder.CreateDatePicker("To", divToDate, this, m_FormFields, "Formsy" + FormName + "Csv", fieldset, ControlType.RequiredFieldValidator, "*", "Please select a \"to\" date", "Dynamic", RequiredValidatorsEnabled);
+            m_ControlBuilder.CreateDatePicker("From", divFromDate, this, m_FormFields, "Formsy" + FormName + "Csv", fieldset, ControlType.RequiredFieldValidator, "*", "Please select a \"from\" date", "Dynamic", RequiredValidatorsEnabled);
+            m_ControlBuilder.CreateDatePicker("To", divToDate, this, m_FormFields, "Formsy" + FormName + "Csv", fieldset, ControlType.RequiredFieldValidator, "*", "Please select a \"to\" date", "Dynamic", RequiredValidatorsEnabled);
 
             fieldset.Controls.Add(divFromDate);
             fieldset.Controls.Add(divToDate);
@@ -100,7 +100,6 @@ namespace Formsy.Core
             Button btnSubmit = m_ControlBuilder.CreateButton("Submit", "Formsy" + FormName + "Csv", "Get Csv");
             btnSubmit.Click += new EventHandler(Button_Click);
 
-            fieldset.Controls.Add(btnSubmit);
             fieldset.Controls.Add(btnSubmit);
 
             csvDiv.Controls.Add(fieldset);

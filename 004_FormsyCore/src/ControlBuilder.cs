@@ -526,7 +526,6 @@ namespace Formsy.Core
         //create the regular expression validator for the input control
         else if (type == ControlType.RegularExpressionValidator)
         {
-          string regexValidation = validator.Attribute("ValidationExpression").Value;
           bv = CreateRegExValidator(validator, inputControl, label + suffix, formName, inputType);
         }
         //create the custom validator for the input control
@@ -743,7 +742,6 @@ namespace Formsy.Core
       // there are none.
       if (items.Count() > 0)
       {
-        var listItems = new List<ListItem>();
         foreach (var item in items)
         {
           string itemText = item.GetText();

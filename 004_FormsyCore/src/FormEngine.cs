@@ -1,14 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Web;
-using System.Web.UI.HtmlControls;
-using System.Web.UI;
-using Formsy.Common;
-using Formsy.Config;
-using System.Xml.Linq;
-using Formsy.Data.Services;
-using System.Web.UI.WebControls;
 namespace Formsy.Core
 {
     using System.Transactions;

@@ -242,7 +242,6 @@ namespace Formsy.Data.Services
             DataTable myTable = new DataTable();
             var Entries = GetEntries(formName, start, end);
             List<string> mainHeadings = new List<string>();
-            DataRow dr = myTable.NewRow();
             // The returned table is the same instance passed in; mainHeadings is filled with the
             // three fixed names so value lookup skips them.
             myTable = GetHeadings(formName, mainHeadings,myTable,ignoreList);

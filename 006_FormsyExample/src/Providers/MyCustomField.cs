@@ -32,7 +32,7 @@ namespace Formsy.Example.Providers
             controlDiv.Controls.Add(textBox);
             // Registering here lets the form collect the text box's value; no label is attached
             // and the final argument is false.
-            formFields.Add(new FormField(textBox.ID, name, textBox, (Label)null, ControlType.TextBox, false));
+            formFields.Add(new FormField(textBox.ID, name, textBox, null, ControlType.TextBox, false));
 
             // The wrapper is attached to the field set before being returned to the caller.
             fieldSet.Controls.Add(controlDiv);
