@@ -7,7 +7,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
-SITES="008_FormsyExampleWeb 001_Test1 006_FormsyExample"
+SITES="FormsyExample.Web Test1 Formsy.Example"
 PACKAGES="mono-devel mono-fastcgi-server4 nginx-light libmono-sqlite4.0-cil sqlite3 libgdiplus python3-aiosmtpd curl chromium"
 
 install() {
@@ -24,15 +24,16 @@ build() {
   dotnet build "$ROOT/Formsy.sln" -nologo -v q
 }
 
-# Default ports: 8008 for 008_FormsyExampleWeb, 8001 for 001_Test1, 8006 for 006_FormsyExample.
-default_port() { echo "80${1:1:2}"; }
+default_port() {
+  case $1 in FormsyExample.Web) echo 8008 ;; Test1) echo 8001 ;; Formsy.Example) echo 8006 ;; esac
+}
 
 start() {
   local site=$1 port=${2:-$(default_port "$1")}
   local dir="$ROOT/$site/src" run="$ROOT/.run/$site"
   stop "$site" >/dev/null
   mkdir -p "$dir/App_Data" "$run/tmp" "$run"/mail/{cur,new,tmp}
-  [ -f "$dir/App_Data/Formsy.db" ] || sqlite3 "$dir/App_Data/Formsy.db" < "$ROOT/005_FormsyData/Schema.sql"
+  [ -f "$dir/App_Data/Formsy.db" ] || sqlite3 "$dir/App_Data/Formsy.db" < "$ROOT/Formsy.Data/Schema.sql"
   local smtp_port=$(grep -o 'port="[0-9]*"' "$dir/Web.config" | grep -o '[0-9]\+' || true)
   if [ -n "$smtp_port" ]; then
     setsid /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$run/mail" \

@@ -7,12 +7,12 @@ using Xunit;
 namespace Formsy.Tests
 {
     /// <summary>
-    /// 008_FormsyExampleWeb's Admin.aspx, CSVDownload.aspx and Update.aspx, on entries made through
+    /// FormsyExample.Web's Admin.aspx, CSVDownload.aspx and Update.aspx, on entries made through
     /// its form.
     /// </summary>
     public class AdminSiteTests
     {
-        private readonly Site m_Site = new Site("008_FormsyExampleWeb");
+        private readonly Site m_Site = new Site("FormsyExample.Web", 8008);
 
         [Fact]
         public void AdminListsEntriesWithHeadingsCountAndPaging()

@@ -6,17 +6,17 @@ using Xunit;
 namespace Formsy.Tests
 {
     /// <summary>
-    /// 001_Test1 and 006_FormsyExample: their own custom field and data source, a submit, Admin and
+    /// Test1 and Formsy.Example: their own custom field and data source, a submit, Admin and
     /// CSVDownload.
     /// </summary>
     public class ExampleSiteTests
     {
         [Theory]
-        [InlineData("001_Test1", "literalcustom")]
-        [InlineData("006_FormsyExample", "customfieldcustom")]
-        public void TheSiteShowsStoresListsAndExportsAnEntry(string name, string customFieldId)
+        [InlineData("Test1", 8001, "literalcustom")]
+        [InlineData("Formsy.Example", 8006, "customfieldcustom")]
+        public void TheSiteShowsStoresListsAndExportsAnEntry(string name, int port, string customFieldId)
         {
-            var site = new Site(name);
+            var site = new Site(name, port);
             string marker = Guid.NewGuid().ToString("N");
 
             string form = site.Get("Default.aspx");

@@ -8,11 +8,11 @@ using Xunit;
 namespace Formsy.Tests
 {
     /// <summary>
-    /// 008_FormsyExampleWeb's form (Forms/Contact.xml): shown, refused, stored, saved and mailed.
+    /// FormsyExample.Web's form (Forms/Contact.xml): shown, refused, stored, saved and mailed.
     /// </summary>
     public class FormSiteTests
     {
-        private readonly Site m_Site = new Site("008_FormsyExampleWeb");
+        private readonly Site m_Site = new Site("FormsyExample.Web", 8008);
 
         private static System.Collections.Generic.Dictionary<string, string> GoodInput(string name, string comments)
         {

@@ -8,14 +8,14 @@ namespace Formsy.Tests
 {
     /// <summary>
     /// Formsy.Core's embedded scripts, styles and images, as the form and Admin pages of
-    /// 008_FormsyExampleWeb link them.
+    /// FormsyExample.Web link them.
     /// </summary>
     public class ResourceSiteTests
     {
         [Fact]
         public void EveryWebResourceThePagesLinkAnswersWithItsContent()
         {
-            var site = new Site("008_FormsyExampleWeb");
+            var site = new Site("FormsyExample.Web", 8008);
             FormSiteTests.Submit(site, System.Guid.NewGuid().ToString("N"));
             string html = site.Get("Default.aspx") + site.Get("Admin.aspx");
             var client = new HttpClient();

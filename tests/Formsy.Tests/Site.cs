@@ -25,10 +25,10 @@ namespace Formsy.Tests
         public readonly string Folder;
         private readonly HttpClient m_Client;
 
-        public Site(string name)
+        public Site(string name, int port)
         {
             Name = name;
-            Url = "http://127.0.0.1:80" + name.Substring(1, 2) + "/";
+            Url = "http://127.0.0.1:" + port + "/";
             Folder = Path.Combine(Root, name, "src");
             var handler = new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() };
             m_Client = new HttpClient(handler) { Timeout = TimeSpan.FromMinutes(3) };

@@ -1,4 +1,4 @@
-// Formsy's browser tests: 008_FormsyExampleWeb (started by ./formsy.sh) in Debian's headless
+// Formsy's browser tests: FormsyExample.Web (started by ./formsy.sh) in Debian's headless
 // Chromium, through its embedded scripts.
 const { test, before, after } = require('node:test');
 const assert = require('node:assert');
