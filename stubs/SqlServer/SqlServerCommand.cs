@@ -39,8 +39,8 @@ namespace Stubs.SqlServer
         private SqliteCommand Ready()
         {
             m_Inner.Connection = m_Connection.Inner;
-            var local = m_Transaction as SqlServerTransaction;
-            m_Inner.Transaction = local != null ? local.Inner : m_Connection.Enlisted;
+            var transaction = m_Transaction as SqlServerTransaction;
+            m_Inner.Transaction = transaction != null ? transaction.Inner : m_Connection.Enlisted;
             m_Inner.CommandText = ToSqlite(CommandText);
             foreach (SqliteParameter parameter in m_Inner.Parameters)
             {
